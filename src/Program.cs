@@ -24,24 +24,10 @@ namespace OFD
             string strImgType = args[3];
             //dpi
             int dpix = 600;
-            // These parses sit outside the try, so a non-numeric argument throws an uncaught
-            // FormatException.
-            if (args.Length > 4)
-            {
-                dpix = int.Parse(args[4]);
-            }
             //起始
             int first = 1;
-            if (args.Length > 5)
-            {
-                first = int.Parse(args[5]);
-            }
             //结束
             int last = 0;
-            if (args.Length > 6)
-            {
-                last = int.Parse(args[6]);
-            }
             int[] MD5 = new int[] { 48, 48, 48, 48, 48, 48, 48, 48 };
 
             // The access code must match the fixed table in length and in every character, or the
@@ -69,6 +55,18 @@ namespace OFD
             OfdConverter cv = new OfdConverter(strFilename);
             try
             {
+                if (args.Length > 4)
+                {
+                    dpix = int.Parse(args[4]);
+                }
+                if (args.Length > 5)
+                {
+                    first = int.Parse(args[5]);
+                }
+                if (args.Length > 6)
+                {
+                    last = int.Parse(args[6]);
+                }
                 if (strImgType == "pdf")
                 {
                     // The output path is given without an extension, and one is appended here.

@@ -71,6 +71,7 @@ namespace OFD.Tests
             Run("00000001", ofd, dir + "out", "pdf");
             Run(Code, dir + "in.zip", dir + "out", "pdf");
             Run(Code, dir + "none.ofd", dir + "out", "pdf");
+            Run(Code, ofd, dir + "out", "png", "abc");
             Assert.Equal(2, Directory.GetFiles(dir).Length);
         }
     }
