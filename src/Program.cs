@@ -47,7 +47,7 @@ namespace OFD
             {
                 return;
             }
-            if (!Path.GetExtension(strFilename).ToLower().Equals(".ofd", System.StringComparison.OrdinalIgnoreCase))
+            if (!Path.GetExtension(strFilename).Equals(".ofd", StringComparison.OrdinalIgnoreCase))
             {
                 return;
             }
