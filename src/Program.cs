@@ -86,16 +86,16 @@ namespace OFD
                         System.Drawing.Image img = cv.ToImage(i, dpix, dpix);
                         // D5 pads the page number to five digits, so page 7 becomes "_00007" and
                         // the files sort in page order.
-                        string strtemp = strImgPath + "_" + (i + 1).ToString("D5");
+                        string strPagePath = strImgPath + "_" + (i + 1).ToString("D5");
                         // Any type other than "png" or "jpg" still renders every page but saves
                         // nothing.
                         if (strImgType == "png")
                         {
-                            img.Save(strtemp + ".png", System.Drawing.Imaging.ImageFormat.Png);
+                            img.Save(strPagePath + ".png", System.Drawing.Imaging.ImageFormat.Png);
                         }
                         else if (strImgType == "jpg")
                         {
-                            img.Save(strtemp + ".jpg", System.Drawing.Imaging.ImageFormat.Jpeg);
+                            img.Save(strPagePath + ".jpg", System.Drawing.Imaging.ImageFormat.Jpeg);
                         }
                         img.Dispose();
                     }
